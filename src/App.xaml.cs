@@ -224,8 +224,8 @@ namespace CosmeticCase
 
         private void Application_Launching(object sender, LaunchingEventArgs e)
         {
-            string LicenseMode = ProductInfo.GetLicenseMode();
-            string ProductVersion = ProductInfo.GetVersion();
+            ProductInfo.GetLicenseMode();
+            ProductInfo.GetVersion();
 
             // The store must be open before any LoadData call below, since those loads read from
             // it.
@@ -258,8 +258,8 @@ namespace CosmeticCase
 
         private void Application_Activated(object sender, ActivatedEventArgs e)
         {
-            string LicenseMode = ProductInfo.GetLicenseMode();
-            string ProductVersion = ProductInfo.GetVersion();
+            ProductInfo.GetLicenseMode();
+            ProductInfo.GetVersion();
 
             // Reopened here because Application_Deactivated closes the store; the view models are
             // loaded only if their data is not already in memory.

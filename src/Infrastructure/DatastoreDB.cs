@@ -820,7 +820,8 @@ namespace CosmeticCase.Infrastructure
             //if DB not exist or corrupt, create new one
             IsolatedStorageFileStream stream = null;
             // The stream variable is reused for each file in turn. Each XElement.Load reads its
-            // whole file into memory before the next file is opened.
+            // whole file into memory, and the stream is closed before the next file is opened so
+            // that CloseDatabase can write the files again.
             try
             {
                 // Every table is loaded before any is queried. A missing or malformed file makes
@@ -828,25 +829,31 @@ namespace CosmeticCase.Infrastructure
                 // table is checked.
                 stream = Persist.LoadFromFile("ProductDetail.xml");
                 App.XML_ProductDetail = XElement.Load(stream);
+                stream.Dispose();
 
                 // Brand, Retail and Product are loaded in the same order that CloseDatabase and
                 // MakeDatabaseBackup save them.
                 stream = Persist.LoadFromFile("Brand.xml");
                 App.XML_Brand = XElement.Load(stream);
+                stream.Dispose();
 
                 stream = Persist.LoadFromFile("Retail.xml");
                 App.XML_Retail = XElement.Load(stream);
+                stream.Dispose();
 
                 stream = Persist.LoadFromFile("Product.xml");
                 App.XML_Product = XElement.Load(stream);
+                stream.Dispose();
 
                 // Category and SubCategory are loaded last. They are read here but are never
                 // included in the backup set.
                 stream = Persist.LoadFromFile("Category.xml");
                 App.XML_Category = XElement.Load(stream);
+                stream.Dispose();
 
                 stream = Persist.LoadFromFile("SubCategory.xml");
                 App.XML_SubCategory = XElement.Load(stream);
+                stream.Dispose();
 
 
                 // query some data to make sure db exist
@@ -872,8 +879,7 @@ namespace CosmeticCase.Infrastructure
             }
             finally
             {
-                // This disposes whatever stream was assigned last. The earlier streams were
-                // replaced in the variable after each load.
+                // Disposing a stream twice is harmless, so the last one is disposed here again.
                 if (stream != null)
                     stream.Dispose();
             }
@@ -928,19 +934,23 @@ namespace CosmeticCase.Infrastructure
             // The backup stream is handed straight to Load, and the global for this table is
             // replaced only if the load succeeds.
             App.XML_ProductDetail = XElement.Load(stream);
+            stream.Dispose();
 
             stream = Persist.LoadFromFile("Brand_BK.xml");
             // Each global is replaced in turn, so a failure part way through leaves the earlier
             // tables restored and the later ones unchanged.
             App.XML_Brand = XElement.Load(stream);
+            stream.Dispose();
 
             stream = Persist.LoadFromFile("Retail_BK.xml");
             // The retail backup is restored in the same order it was saved.
             App.XML_Retail = XElement.Load(stream);
+            stream.Dispose();
 
             stream = Persist.LoadFromFile("Product_BK.xml");
             // Product is the last of the four backed-up tables to be restored.
             App.XML_Product = XElement.Load(stream);
+            stream.Dispose();
 
             //read Category & SubCategory xml file and load into global variables
 
@@ -948,12 +958,12 @@ namespace CosmeticCase.Infrastructure
             // Category and SubCategory are loaded last. Any failure in the four backup loads above
             // stops the method before these two globals are replaced.
             App.XML_Category = XElement.Load(stream);
+            stream.Dispose();
 
             stream = Persist.LoadFromFile("SubCategory.xml");
             // SubCategory is read from its main file, as Category is.
             App.XML_SubCategory = XElement.Load(stream);
 
-            // Only the stream from the last load is disposed here.
             stream.Dispose();
         }
     }

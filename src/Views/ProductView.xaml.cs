@@ -87,7 +87,7 @@ namespace CosmeticCase.Views
 
                 // Buttons[2] is taken to be Delete by its position in the application bar; Delete
                 // is enabled only in edit mode.
-                ApplicationBar.Buttons[2].IsEnabled = true;
+                ((ApplicationBarIconButton)ApplicationBar.Buttons[2]).IsEnabled = true;
                 buttonSubCategory.Visibility = Visibility.Visible;
 
                 //select selected category index
@@ -115,7 +115,7 @@ namespace CosmeticCase.Views
             {
                 productViewModel = new ProductViewModel();
 
-                ApplicationBar.Buttons[2].IsEnabled = false;
+                ((ApplicationBarIconButton)ApplicationBar.Buttons[2]).IsEnabled = false;
                 buttonSubCategory.Visibility = Visibility.Collapsed;
             }
 

@@ -1,0 +1,248 @@
+// Stand-in for the phone host: Silverlight's page navigation (System.Windows.Navigation) and the
+// phone's frame. Page instances are kept on a back stack; a Navigate or GoBack asked for inside a
+// handler is carried out after that handler returns, and a later request replaces a pending one.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Navigation;
+
+namespace System.Windows.Navigation
+{
+    public enum NavigationMode { New, Back, Forward, Refresh }
+
+    public delegate void NavigatedEventHandler(object sender, NavigationEventArgs e);
+
+    public delegate void NavigationFailedEventHandler(object sender, NavigationFailedEventArgs e);
+
+    public class NavigationEventArgs : EventArgs
+    {
+        internal NavigationEventArgs(object content, Uri uri)
+        {
+            Content = content;
+            Uri = uri;
+        }
+
+        public object Content { get; private set; }
+
+        public Uri Uri { get; private set; }
+    }
+
+    public sealed class NavigatingCancelEventArgs : CancelEventArgs
+    {
+        internal NavigatingCancelEventArgs(Uri uri, NavigationMode mode)
+        {
+            Uri = uri;
+            NavigationMode = mode;
+        }
+
+        public Uri Uri { get; private set; }
+
+        public NavigationMode NavigationMode { get; private set; }
+    }
+
+    public sealed class NavigationFailedEventArgs : EventArgs
+    {
+        internal NavigationFailedEventArgs(Uri uri, Exception exception)
+        {
+            Uri = uri;
+            Exception = exception;
+        }
+
+        public Exception Exception { get; private set; }
+
+        public bool Handled { get; set; }
+
+        public Uri Uri { get; private set; }
+    }
+
+    public sealed class NavigationContext
+    {
+        internal NavigationContext(IDictionary<string, string> queryString)
+        {
+            QueryString = queryString;
+        }
+
+        public IDictionary<string, string> QueryString { get; private set; }
+    }
+
+    public sealed class NavigationService
+    {
+        private readonly Microsoft.Phone.Controls.PhoneApplicationFrame frame;
+
+        internal NavigationService(Microsoft.Phone.Controls.PhoneApplicationFrame frame)
+        {
+            this.frame = frame;
+        }
+
+        public bool CanGoBack
+        {
+            get { return frame.CanGoBack; }
+        }
+
+        public bool Navigate(Uri source)
+        {
+            return frame.Navigate(source);
+        }
+
+        public void GoBack()
+        {
+            frame.GoBack();
+        }
+    }
+}
+
+namespace Microsoft.Phone.Controls
+{
+    public class PhoneApplicationFrame : ContentControl
+    {
+        private readonly List<KeyValuePair<PhoneApplicationPage, Uri>> journal = new List<KeyValuePair<PhoneApplicationPage, Uri>>();
+        private readonly NavigationService service;
+        private Uri pendingUri;
+        private bool pendingBack;
+
+        public PhoneApplicationFrame()
+        {
+            service = new NavigationService(this);
+            PhoneHost.Frame = this;
+        }
+
+        public event NavigatedEventHandler Navigated;
+
+        public event NavigationFailedEventHandler NavigationFailed;
+
+        public Uri Source
+        {
+            get { return journal.Count == 0 ? null : journal[journal.Count - 1].Value; }
+            set { Navigate(value); }
+        }
+
+        public bool CanGoBack
+        {
+            get { return journal.Count > 1; }
+        }
+
+        internal PhoneApplicationPage CurrentPage
+        {
+            get { return journal.Count == 0 ? null : journal[journal.Count - 1].Key; }
+        }
+
+        internal bool HasPending
+        {
+            get { return pendingUri != null || pendingBack; }
+        }
+
+        public bool Navigate(Uri source)
+        {
+            pendingUri = source;
+            pendingBack = false;
+            return true;
+        }
+
+        public void GoBack()
+        {
+            if (!CanGoBack)
+            {
+                throw new InvalidOperationException("There is no page to go back to.");
+            }
+
+            pendingUri = null;
+            pendingBack = true;
+        }
+
+        /// <summary>Carries out the pending Navigate or GoBack.</summary>
+        internal void RunPending()
+        {
+            Uri uri = pendingUri;
+            bool back = pendingBack;
+            pendingUri = null;
+            pendingBack = false;
+            PhoneApplicationPage old = CurrentPage;
+
+            if (back)
+            {
+                KeyValuePair<PhoneApplicationPage, Uri> entry = journal[journal.Count - 2];
+                Leave(old, entry.Value, NavigationMode.Back, entry.Key);
+                journal.RemoveAt(journal.Count - 1);
+                Show(entry.Key, entry.Value, false);
+                return;
+            }
+
+            string location = uri.OriginalString;
+            int query = location.IndexOf('?');
+            string path = query < 0 ? location : location.Substring(0, query);
+            old?.RaiseNavigatingFrom(new NavigatingCancelEventArgs(uri, NavigationMode.New));
+            PhoneApplicationPage page = XamlLoader.CreatePage(path) as PhoneApplicationPage;
+            if (page == null)
+            {
+                NavigationFailedEventArgs failed = new NavigationFailedEventArgs(uri, new ArgumentException("No page at " + path));
+                NavigationFailed?.Invoke(this, failed);
+                if (failed.Handled)
+                {
+                    return;
+                }
+
+                throw failed.Exception;
+            }
+
+            page.NavigationService = service;
+            page.NavigationContext = new NavigationContext(ParseQuery(query < 0 ? "" : location.Substring(query + 1)));
+            if (old != null)
+            {
+                FocusManager.Focus(null);
+                old.RaiseNavigatedFrom(new NavigationEventArgs(page, uri));
+            }
+
+            journal.Add(new KeyValuePair<PhoneApplicationPage, Uri>(page, uri));
+            Show(page, uri, true);
+        }
+
+        private void Leave(PhoneApplicationPage old, Uri uri, NavigationMode mode, PhoneApplicationPage next)
+        {
+            old.RaiseNavigatingFrom(new NavigatingCancelEventArgs(uri, mode));
+            FocusManager.Focus(null);
+            old.RaiseNavigatedFrom(new NavigationEventArgs(next, uri));
+        }
+
+        private void Show(PhoneApplicationPage page, Uri uri, bool firstShowing)
+        {
+            Content = page;
+            NavigationEventArgs e = new NavigationEventArgs(page, uri);
+            page.RaiseNavigatedTo(e);
+            Navigated?.Invoke(this, e);
+            if (firstShowing)
+            {
+                page.RaiseLoaded();
+                RaisePivotLoading(page);
+            }
+        }
+
+        private static void RaisePivotLoading(FrameworkElement element)
+        {
+            if (element is Pivot pivot)
+            {
+                pivot.RaiseLoadingPivotItem();
+            }
+
+            foreach (FrameworkElement child in element.Children)
+            {
+                RaisePivotLoading(child);
+            }
+        }
+
+        private static IDictionary<string, string> ParseQuery(string query)
+        {
+            Dictionary<string, string> pairs = new Dictionary<string, string>();
+            foreach (string pair in query.Split('&', StringSplitOptions.RemoveEmptyEntries))
+            {
+                int equals = pair.IndexOf('=');
+                string key = Uri.UnescapeDataString(equals < 0 ? pair : pair.Substring(0, equals));
+                pairs[key] = equals < 0 ? "" : Uri.UnescapeDataString(pair.Substring(equals + 1));
+            }
+
+            return pairs;
+        }
+    }
+}
