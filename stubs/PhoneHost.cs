@@ -38,8 +38,11 @@ namespace Microsoft.Phone
             get { return Frame?.CurrentPage; }
         }
 
-        /// <summary>Raises Launching and shows the start page that the manifest names.</summary>
-        public static void Start()
+        /// <summary>
+        /// Raises Launching and shows the start page that the manifest names, or the page given (as
+        /// a tile or toast that opens the app at a page would).
+        /// </summary>
+        public static void Start(string navigationPage = null)
         {
             Ended = false;
             Log.Clear();
@@ -49,7 +52,7 @@ namespace Microsoft.Phone
             Picker = null;
             FocusManager.Focus(null);
             string manifest = Path.Combine(AppContext.BaseDirectory, "Properties", "WMAppManifest.xml");
-            string startPage = XElement.Load(manifest).Descendants("DefaultTask").First().Attribute("NavigationPage").Value;
+            string startPage = navigationPage ?? XElement.Load(manifest).Descendants("DefaultTask").First().Attribute("NavigationPage").Value;
             Run(() => PhoneApplicationService.Current.RaiseLaunching());
             Run(() => Frame.Navigate(new Uri("/" + startPage, UriKind.Relative)));
         }

@@ -37,12 +37,12 @@ namespace CosmeticCase.Tests
             App.DictionaryProductImages.Clear();
         }
 
-        /// <summary>Starts the app as the phone does and shows its start page.</summary>
-        protected static void Start()
+        /// <summary>Starts the app as the phone does and shows its start page, or the page given.</summary>
+        protected static void Start(string page = null)
         {
             new App();
             PhoneApplicationService.Current.State.Clear();
-            PhoneHost.Start();
+            PhoneHost.Start(page);
         }
 
         protected static string Screen
