@@ -37,9 +37,8 @@ namespace CosmeticCase.Views
 
         private void URL_KeyDown(object sender, System.Windows.Input.KeyEventArgs e)
         {
-            // Keys for which Helper.IsWebURL returns true are swallowed and never reach the text
-            // box.
-            if (Helper.IsWebURL(e.PlatformKeyCode))
+            // Keys rejected by Helper.IsWebURL are swallowed and never reach the text box.
+            if (!Helper.IsWebURL(e.PlatformKeyCode))
                 e.Handled = true;
         }
     }
