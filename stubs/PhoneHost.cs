@@ -170,12 +170,16 @@ namespace Microsoft.Phone
             Run(() => picker.Close(index));
         }
 
-        /// <summary>The hardware back key: back a page, or, with none behind, the app closes.</summary>
+        /// <summary>
+        /// The hardware back key: the keyboard closes (the text box loses focus), then the page
+        /// goes back, or, with none behind, the app closes.
+        /// </summary>
         public static void Back()
         {
             bool close = false;
             Run(() =>
             {
+                FocusManager.Focus(null);
                 CancelEventArgs e = new CancelEventArgs();
                 Page.RaiseBackKeyPress(e);
                 if (!e.Cancel && Frame.CanGoBack)

@@ -549,9 +549,9 @@ namespace CosmeticCase.Views
     /// </remarks>
     private void buttonProduct_Click(object sender, System.Windows.RoutedEventArgs e)
     {
-      // With no products to choose from, the user is sent to ProductView to add one instead of
-      // being shown an empty picker.
-      if (App.ProductsViewModel.Products.Count == 0)
+      // With no products in the chosen sub category to choose from, the user is sent to
+      // ProductView to add one instead of being shown an empty picker.
+      if (productsViewModel.Products.Count == 0)
       {
         NavigationService.Navigate(new Uri("/Views/ProductView.xaml?", UriKind.Relative));
       }

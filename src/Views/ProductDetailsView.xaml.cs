@@ -291,8 +291,8 @@ namespace CosmeticCase.Views
         private void RetailPhoneButton_Click(object sender, RoutedEventArgs e)
         {
             Button button = (Button)e.OriginalSource;
-            // Tag is bound to the item's Index and unboxed as int. A null or non-int Tag throws.
-            // Index must match the position in ProductDetails.
+            // Tag is bound to the item's ItemIndex and unboxed as int. A null or non-int Tag throws.
+            // ItemIndex must match the position in ProductDetails.
             int idx = (int)button.Tag;
             Helper.MakePhoneCall(App.ProductDetailsViewModel.ProductDetails[idx].RetailName, App.ProductDetailsViewModel.ProductDetails[idx].RetailPhoneNbr);
         }
