@@ -11,15 +11,6 @@ namespace System.Windows.Controls
 
     public class SelectionChangedEventArgs : RoutedEventArgs
     {
-        public SelectionChangedEventArgs(IList removedItems, IList addedItems)
-        {
-            RemovedItems = removedItems;
-            AddedItems = addedItems;
-        }
-
-        public IList AddedItems { get; private set; }
-
-        public IList RemovedItems { get; private set; }
     }
 
     public class Control : FrameworkElement
@@ -190,12 +181,8 @@ namespace System.Windows.Controls
                     return;
                 }
 
-                object removed = SelectedItem;
                 selectedIndex = value;
-                object added = SelectedItem;
-                SelectionChanged?.Invoke(this, new SelectionChangedEventArgs(
-                    removed == null ? new object[0] : new[] { removed },
-                    added == null ? new object[0] : new[] { added }));
+                SelectionChanged?.Invoke(this, new SelectionChangedEventArgs { OriginalSource = this });
             }
         }
 

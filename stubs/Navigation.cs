@@ -11,51 +11,20 @@ using System.Windows.Navigation;
 
 namespace System.Windows.Navigation
 {
-    public enum NavigationMode { New, Back, Forward, Refresh }
-
     public delegate void NavigatedEventHandler(object sender, NavigationEventArgs e);
 
     public delegate void NavigationFailedEventHandler(object sender, NavigationFailedEventArgs e);
 
     public class NavigationEventArgs : EventArgs
     {
-        internal NavigationEventArgs(object content, Uri uri)
-        {
-            Content = content;
-            Uri = uri;
-        }
-
-        public object Content { get; private set; }
-
-        public Uri Uri { get; private set; }
     }
 
     public sealed class NavigatingCancelEventArgs : CancelEventArgs
     {
-        internal NavigatingCancelEventArgs(Uri uri, NavigationMode mode)
-        {
-            Uri = uri;
-            NavigationMode = mode;
-        }
-
-        public Uri Uri { get; private set; }
-
-        public NavigationMode NavigationMode { get; private set; }
     }
 
     public sealed class NavigationFailedEventArgs : EventArgs
     {
-        internal NavigationFailedEventArgs(Uri uri, Exception exception)
-        {
-            Uri = uri;
-            Exception = exception;
-        }
-
-        public Exception Exception { get; private set; }
-
-        public bool Handled { get; set; }
-
-        public Uri Uri { get; private set; }
     }
 
     public sealed class NavigationContext
@@ -77,11 +46,6 @@ namespace System.Windows.Navigation
             this.frame = frame;
         }
 
-        public bool CanGoBack
-        {
-            get { return frame.CanGoBack; }
-        }
-
         public bool Navigate(Uri source)
         {
             return frame.Navigate(source);
@@ -98,7 +62,7 @@ namespace Microsoft.Phone.Controls
 {
     public class PhoneApplicationFrame : ContentControl
     {
-        private readonly List<KeyValuePair<PhoneApplicationPage, Uri>> journal = new List<KeyValuePair<PhoneApplicationPage, Uri>>();
+        private readonly List<PhoneApplicationPage> journal = new List<PhoneApplicationPage>();
         private readonly NavigationService service;
         private Uri pendingUri;
         private bool pendingBack;
@@ -115,18 +79,17 @@ namespace Microsoft.Phone.Controls
 
         public Uri Source
         {
-            get { return journal.Count == 0 ? null : journal[journal.Count - 1].Value; }
             set { Navigate(value); }
         }
 
-        public bool CanGoBack
+        internal bool CanGoBack
         {
             get { return journal.Count > 1; }
         }
 
         internal PhoneApplicationPage CurrentPage
         {
-            get { return journal.Count == 0 ? null : journal[journal.Count - 1].Key; }
+            get { return journal.Count == 0 ? null : journal[journal.Count - 1]; }
         }
 
         internal bool HasPending
@@ -134,14 +97,14 @@ namespace Microsoft.Phone.Controls
             get { return pendingUri != null || pendingBack; }
         }
 
-        public bool Navigate(Uri source)
+        internal bool Navigate(Uri source)
         {
             pendingUri = source;
             pendingBack = false;
             return true;
         }
 
-        public void GoBack()
+        internal void GoBack()
         {
             if (!CanGoBack)
             {
@@ -160,59 +123,45 @@ namespace Microsoft.Phone.Controls
             pendingUri = null;
             pendingBack = false;
             PhoneApplicationPage old = CurrentPage;
+            old?.RaiseNavigatingFrom(new NavigatingCancelEventArgs());
 
+            PhoneApplicationPage page;
             if (back)
             {
-                KeyValuePair<PhoneApplicationPage, Uri> entry = journal[journal.Count - 2];
-                Leave(old, entry.Value, NavigationMode.Back, entry.Key);
-                journal.RemoveAt(journal.Count - 1);
-                Show(entry.Key, entry.Value, false);
-                return;
+                page = journal[journal.Count - 2];
             }
-
-            string location = uri.OriginalString;
-            int query = location.IndexOf('?');
-            string path = query < 0 ? location : location.Substring(0, query);
-            old?.RaiseNavigatingFrom(new NavigatingCancelEventArgs(uri, NavigationMode.New));
-            PhoneApplicationPage page = XamlLoader.CreatePage(path) as PhoneApplicationPage;
-            if (page == null)
+            else
             {
-                NavigationFailedEventArgs failed = new NavigationFailedEventArgs(uri, new ArgumentException("No page at " + path));
-                NavigationFailed?.Invoke(this, failed);
-                if (failed.Handled)
+                string location = uri.OriginalString;
+                int query = location.IndexOf('?');
+                string path = query < 0 ? location : location.Substring(0, query);
+                page = XamlLoader.CreatePage(path) as PhoneApplicationPage;
+                if (page == null)
                 {
-                    return;
+                    NavigationFailed?.Invoke(this, new NavigationFailedEventArgs());
+                    throw new ArgumentException("No page at " + path);
                 }
 
-                throw failed.Exception;
+                page.NavigationService = service;
+                page.NavigationContext = new NavigationContext(ParseQuery(query < 0 ? "" : location.Substring(query + 1)));
             }
 
-            page.NavigationService = service;
-            page.NavigationContext = new NavigationContext(ParseQuery(query < 0 ? "" : location.Substring(query + 1)));
-            if (old != null)
-            {
-                FocusManager.Focus(null);
-                old.RaiseNavigatedFrom(new NavigationEventArgs(page, uri));
-            }
-
-            journal.Add(new KeyValuePair<PhoneApplicationPage, Uri>(page, uri));
-            Show(page, uri, true);
-        }
-
-        private void Leave(PhoneApplicationPage old, Uri uri, NavigationMode mode, PhoneApplicationPage next)
-        {
-            old.RaiseNavigatingFrom(new NavigatingCancelEventArgs(uri, mode));
             FocusManager.Focus(null);
-            old.RaiseNavigatedFrom(new NavigationEventArgs(next, uri));
-        }
+            old?.RaiseNavigatedFrom(new NavigationEventArgs());
+            if (back)
+            {
+                journal.RemoveAt(journal.Count - 1);
+            }
+            else
+            {
+                journal.Add(page);
+            }
 
-        private void Show(PhoneApplicationPage page, Uri uri, bool firstShowing)
-        {
             Content = page;
-            NavigationEventArgs e = new NavigationEventArgs(page, uri);
+            NavigationEventArgs e = new NavigationEventArgs();
             page.RaiseNavigatedTo(e);
             Navigated?.Invoke(this, e);
-            if (firstShowing)
+            if (!back)
             {
                 page.RaiseLoaded();
                 RaisePivotLoading(page);

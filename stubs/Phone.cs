@@ -49,8 +49,6 @@ namespace Microsoft.Phone.Controls
         private int selectedIndex;
         internal readonly List<PivotItem> Items = new List<PivotItem>();
 
-        public object Title { get; set; }
-
         public event EventHandler<PivotItemEventArgs> LoadingPivotItem;
 
         public int SelectedIndex
@@ -145,10 +143,7 @@ namespace Microsoft.Phone.Shell
 
         public ApplicationBarIconButton(Uri iconUri)
         {
-            IconUri = iconUri;
         }
-
-        public Uri IconUri { get; set; }
     }
 
     public sealed class LaunchingEventArgs : EventArgs
@@ -221,8 +216,6 @@ namespace Microsoft.Phone.Tasks
     public class TaskEventArgs : EventArgs
     {
         public TaskResult TaskResult { get; set; }
-
-        public Exception Error { get; set; }
     }
 
     public class PhotoResult : TaskEventArgs

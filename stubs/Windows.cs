@@ -202,8 +202,6 @@ namespace System.Windows
 
         public SilverlightHost Host { get; } = new SilverlightHost();
 
-        public ResourceDictionary Resources { get; } = new ResourceDictionary();
-
         public UIElement RootVisual { get; set; }
 
         public event EventHandler<ApplicationUnhandledExceptionEventArgs> UnhandledException;

@@ -244,7 +244,7 @@ namespace Microsoft.Phone
             switch (property)
             {
                 case "Resources":
-                    ResourceDictionary resources = parent is Application app ? app.Resources : ((FrameworkElement)parent).Resources;
+                    ResourceDictionary resources = ((FrameworkElement)parent).Resources;
                     foreach (XElement entry in element.Elements())
                     {
                         Type type = Resolve(entry.Name);

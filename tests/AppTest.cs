@@ -1,6 +1,7 @@
+using System;
 using System.IO;
 using System.IO.IsolatedStorage;
-using CosmeticCase;
+using CosmeticCase.DAL;
 using Microsoft.Phone;
 using Microsoft.Phone.Marketplace;
 using Microsoft.Phone.Shell;
@@ -58,6 +59,20 @@ namespace CosmeticCase.Tests
         protected static string PageName
         {
             get { return PhoneHost.Page.GetType().Name; }
+        }
+
+        /// <summary>Saves an item through its view model, as ProductDetailView does; returns its ID.</summary>
+        protected static int Item(string name, int subCategoryID, int productID, string brand = "", string retail = "",
+                                  int shelfLife = 12, DateTime? purchased = null, string fileName = "")
+        {
+            Category category = CategoryService.GetCategory(CategoryService.GetCategoryNameForSubCategory(subCategoryID));
+            ProductDetailViewModel item = new ProductDetailViewModel(category.ID, subCategoryID, productID)
+            {
+                Name = name, BrandName = brand, RetailName = retail, ShelfLife = shelfLife,
+                PurchaseDate = purchased ?? new DateTime(2026, 1, 31), FileName = fileName
+            };
+            item.Save();
+            return item.ID;
         }
 
         /// <summary>A JPEG photo as the camera would deliver it.</summary>

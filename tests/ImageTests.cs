@@ -21,14 +21,6 @@ namespace CosmeticCase.Tests
             PhoneHost.Tap("Take Photo");
         }
 
-        private static int ItemWithImage(string name, string fileName)
-        {
-            ProductDetailViewModel item = new ProductDetailViewModel(1, 1, 4) { Name = name };
-            item.FileName = fileName;
-            item.Save();
-            return item.ID;
-        }
-
         [Fact]
         public void TheCameraSavesASmallJpegAndATapOpensItsItem()
         {
@@ -56,8 +48,8 @@ namespace CosmeticCase.Tests
             Assert.Equal("ProductImages5", App.ProductDetailViewModel.FileName);
             PhoneHost.Back();
 
-            ItemWithImage("First", "ProductImages5");
-            ItemWithImage("Second", "ProductImages5");
+            Item("First", 1, 4, fileName: "ProductImages5");
+            Item("Second", 1, 4, fileName: "ProductImages5");
             PhoneHost.Select("ProductImagesListBox", 0);
             Assert.Equal("SelectProductDetailView", PageName);
             Assert.Contains("0: First | Bar Soap", Screen);
@@ -83,7 +75,7 @@ namespace CosmeticCase.Tests
 
             TakePhoto();
             TakePhoto();
-            int item = ItemWithImage("Tinted", "ProductImages2");
+            int item = Item("Tinted", 1, 4, fileName: "ProductImages2");
             PhoneHost.Tap("delete product images...");
             Assert.Equal("DeleteProductImageView", PageName);
             ListBox images = (ListBox)PhoneHost.Element("ProductImagesListBox");

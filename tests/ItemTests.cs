@@ -17,18 +17,6 @@ namespace CosmeticCase.Tests
             return App.ProductsViewModel.Products.ToList().FindIndex(p => p.Name == name);
         }
 
-        /// <summary>Saves an item through the view model, as ProductDetailView does.</summary>
-        private static int Item(string name, int subCategoryID, int productID, string brand = "", string retail = "", int shelfLife = 12)
-        {
-            Category category = CategoryService.GetCategory(CategoryService.GetCategoryNameForSubCategory(subCategoryID));
-            ProductDetailViewModel item = new ProductDetailViewModel(category.ID, subCategoryID, productID)
-            {
-                Name = name, BrandName = brand, RetailName = retail, ShelfLife = shelfLife, PurchaseDate = new DateTime(2026, 1, 31)
-            };
-            item.Save();
-            return item.ID;
-        }
-
         [Fact]
         public void ProductsAreAddedEditedAndDeletedWithTheirItems()
         {

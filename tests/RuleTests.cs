@@ -16,16 +16,6 @@ namespace CosmeticCase.Tests
             DatastoreDB.OpenDatabase();
         }
 
-        private static ProductDetailViewModel Item(string name, int subCategoryID, int productID, string brand, string retail, DateTime purchased, int shelfLife)
-        {
-            ProductDetailViewModel item = new ProductDetailViewModel(1, subCategoryID, productID)
-            {
-                Name = name, BrandName = brand, RetailName = retail, PurchaseDate = purchased, ShelfLife = shelfLife
-            };
-            item.Save();
-            return item;
-        }
-
         [Fact]
         public void ValuesAreStoredPaddedAndReadTrimmed()
         {
@@ -53,8 +43,7 @@ namespace CosmeticCase.Tests
 
             Assert.Empty(ProductDetailService.GetProductDetailsByCategory(0));
             Assert.Equal(0, ProductDetailService.GetProductDetailsCount());
-            ProductDetailViewModel item = Item("Gel", 1, 4, "", "", DateTime.Today, 12);
-            Assert.Equal(1, item.ID);
+            Assert.Equal(1, Item("Gel", 1, 4));
             Assert.Equal(1, ProductDetailService.GetProductCntByCategory(0));
             Assert.Single(ProductDetailService.GetProductDetailsByCategory(0));
             Assert.Empty(ProductDetailService.GetProductDetailsByCategory(2));
@@ -103,9 +92,9 @@ namespace CosmeticCase.Tests
             BrandService.SaveBrand(new Brand(0, "Alpha", ""));
             RetailService.SaveRetail(new Retail(0, "Main St", "", ""));
             RetailService.SaveRetail(new Retail(0, "Corner", "", ""));
-            Item("A", 3, 14, "Zeta", "Corner", new DateTime(2026, 9, 1), 2);    // refill 2026-11-01
-            Item("B", 1, 2, "Alpha", "Main St", new DateTime(2026, 1, 5), 10);  // refill 2026-11-05
-            Item("C", 2, 12, "Zeta", "Main St", new DateTime(2025, 12, 1), 3);  // refill 2026-03-01
+            Item("A", 3, 14, "Zeta", "Corner", 2, new DateTime(2026, 9, 1));    // refill 2026-11-01
+            Item("B", 1, 2, "Alpha", "Main St", 10, new DateTime(2026, 1, 5));  // refill 2026-11-05
+            Item("C", 2, 12, "Zeta", "Main St", 3, new DateTime(2025, 12, 1));  // refill 2026-03-01
 
             ProductDetailsViewModel list = new ProductDetailsViewModel();
             list.LoadData(1);
