@@ -3,7 +3,6 @@
 using System.Collections.Generic;
 using System.Windows.Data;
 using System.Windows.Interop;
-using System.Windows.Navigation;
 using Microsoft.Phone;
 
 namespace System.Windows
