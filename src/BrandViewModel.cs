@@ -161,6 +161,9 @@ namespace CosmeticCase
             this.brand = BrandService.SaveBrand(this.brand);
 
             this.ID = brand.ID;
+            // The saved brand is edited from now on, with nothing left unsaved.
+            state = STATE_EDIT;
+            isModified = false;
 
             brandsViewModel.LoadData();
         }

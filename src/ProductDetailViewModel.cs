@@ -406,6 +406,7 @@ namespace CosmeticCase
         {
             productDetail = ProductDetailService.SaveProductDetail(productDetail);
             ID = productDetail.ID;
+            isModified = false;
         }
 
         public void Delete()

@@ -135,9 +135,9 @@ namespace CosmeticCase
                 this.ProductDetails.Add(productDetailViewModel);
             }
 
-            // Raises a name that no property here has; ColumnName and DisplayColumnName are not
-            // announced.
-            NotifyPropertyChanged("SortColumnName");
+            // The new column changes both ColumnName and its label DisplayColumnName.
+            NotifyPropertyChanged("ColumnName");
+            NotifyPropertyChanged("DisplayColumnName");
         }
 
         public int ID

@@ -50,6 +50,8 @@ namespace CosmeticCase
 
             // Use this call to update "Message"
             NotifyPropertyChanged("Message");
+            NotifyPropertyChanged("MessageAlignment");
+            NotifyPropertyChanged("MessageforImageChooser");
         }
 
         /// <summary>
@@ -66,6 +68,8 @@ namespace CosmeticCase
 
                 // Use this call to update "Message"
                 NotifyPropertyChanged("Message");
+                NotifyPropertyChanged("MessageAlignment");
+                NotifyPropertyChanged("MessageforImageChooser");
             }
             catch (Exception e)
             {
@@ -83,6 +87,8 @@ namespace CosmeticCase
 
             // Use this call to update "Message"
             NotifyPropertyChanged("Message");
+            NotifyPropertyChanged("MessageAlignment");
+            NotifyPropertyChanged("MessageforImageChooser");
         }
 
         /// <summary>
@@ -101,10 +107,6 @@ namespace CosmeticCase
                     return "There are no product images found.  Tap on the camera button to add";
             }
         }
-        /// <summary>
-        /// Only Message is ever raised on change, so bindings to this property or the chooser text
-        /// will not refresh by themselves.
-        /// </summary>
         public TextAlignment MessageAlignment
         {
             get

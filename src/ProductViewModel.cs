@@ -134,9 +134,7 @@ namespace CosmeticCase
                 if (value != mode)
                 {
                     mode = value;
-                    // This raises "State", not "Mode", so bindings on Mode are not told about the
-                    // change.
-                    NotifyPropertyChanged("State");
+                    NotifyPropertyChanged("Mode");
                 }
             }
         }
@@ -200,6 +198,7 @@ namespace CosmeticCase
 
             product = ProductService.SaveProduct(product);
             product.ID = product.ID;
+            isModified = false;
 
             // After the first save the object switches to edit mode and joins the list once. Later
             // saves only re-sort.
@@ -215,9 +214,11 @@ namespace CosmeticCase
 
         public void Cancel()
         {
-            // Discards unsaved edits by reloading the product. categoryName and subCategoryName
-            // are not reloaded here, though they are re-notified.
+            // Discards unsaved edits by reloading the product and looking its category and
+            // sub-category names up again, as the constructor does.
             product = ProductService.GetProduct(ID);
+            categoryName = CategoryService.GetCategoryNameForSubCategory(product.SubCategoryID);
+            subCategoryName = SubCategoryService.GetSubCategory(product.SubCategoryID).Name;
 
             NotifyPropertyChanged("Name");
 			NotifyPropertyChanged("CategoryName");

@@ -266,6 +266,8 @@ namespace CosmeticCase
             // model is then reloaded so the browse list shows the change.
             this.retail = DAL.RetailService.SaveRetail(retail);
             retail.ID = this.ID;
+            this.mode = MODE_EDIT;
+            this.isModified = false;
 
             retailsViewModel.LoadData();
         }
@@ -274,14 +276,19 @@ namespace CosmeticCase
         // UNDO any changes
         public void Cancel()
         {
-            // Reloads the stored record by ID, dropping unsaved edits. Only Name, PhoneNbr and
-            // WebsiteURL raise PropertyChanged, so bindings to the address fields keep showing
-            // their old values until rebound.
+            // Reloads the stored record by ID, dropping unsaved edits, and announces every field
+            // so that bindings show the stored values again.
             this.retail = DAL.RetailService.GetRetail(this.ID);
 
+            this.NotifyPropertyChanged("ID");
             this.NotifyPropertyChanged("Name");
             this.NotifyPropertyChanged("PhoneNbr");
             this.NotifyPropertyChanged("WebsiteURL");
+            this.NotifyPropertyChanged("AddrLine1");
+            this.NotifyPropertyChanged("AddrLine2");
+            this.NotifyPropertyChanged("City");
+            this.NotifyPropertyChanged("State");
+            this.NotifyPropertyChanged("Zipcode");
             this.isModified = false;
         }
 

@@ -56,13 +56,13 @@ namespace CosmeticCase
                 {
                     subCategory.CategoryID = value;
                     NotifyPropertyChanged("CategoryID"); 
+                    NotifyPropertyChanged("CategoryName");
                 }
             }
         }
 
         /// <summary>
-        /// Looked up on every read and never raised by the CategoryID setter, so a bound view keeps
-        /// the old name until it reads this again.
+        /// Looked up on every read; the CategoryID setter announces it with CategoryID.
         /// </summary>
         public string CategoryName
         {

@@ -38,16 +38,16 @@ namespace CosmeticCase.Tests
         {
             Start();
             PhoneHost.Select("PivotViews", BrandsPivot);
-            AddBrand("Acme", "acme.example");
+            AddBrand("Acme", "acme.example/?a&b");
 
             Assert.Equal("BrowseView", PageName);
             Assert.Contains("0: <www> | Acme", Screen);
-            Assert.Equal("acme.example", BrandService.GetBrand("Acme").WebsiteURL);
+            Assert.Equal("acme.example/?a&b", BrandService.GetBrand("Acme").WebsiteURL);
 
             PhoneHost.TapInRow("BrandListBox", 0, "www");
             Assert.Equal("BrowseInternetView", PageName);
             Assert.Contains("Acme", Screen);
-            Assert.Contains("[acme.example]", Screen);
+            Assert.Contains("[acme.example/?a&b]", Screen);
             PhoneHost.Back();
 
             PhoneHost.Select("BrandListBox", 0);
@@ -73,6 +73,10 @@ namespace CosmeticCase.Tests
             AddBrand("", "");
             Assert.Contains("Brand name is required", LastLog);
             Assert.Equal("BrandView", PageName);
+            PhoneHost.Type("BrandName", "Kept");
+            PhoneHost.Tap("About");
+            PhoneHost.Back();
+            Assert.Contains("[Kept]", Screen);
             Assert.True(PhoneHost.Key("BrandName", 65));
             Assert.False(PhoneHost.Key("BrandName", 190));
             PhoneHost.Tap("Cancel");
@@ -121,6 +125,10 @@ namespace CosmeticCase.Tests
             PhoneHost.Select("PivotViews", RetailPivot);
             AddRetail("", "");
             Assert.Contains("Retail name is required", LastLog);
+            PhoneHost.Type("RetailName", "Kept");
+            PhoneHost.Tap("about");
+            PhoneHost.Back();
+            Assert.Contains("[Kept]", Screen);
             Assert.False(PhoneHost.Key("PhoneNbr", 48));
             Assert.True(PhoneHost.Key("PhoneNbr", 97));
             PhoneHost.Tap("cancel");
@@ -141,8 +149,12 @@ namespace CosmeticCase.Tests
         {
             Start();
             PhoneHost.Select("PivotViews", RetailPivot);
-            AddRetail("Shop", "");
+            PhoneHost.Tap("Add");
+            PhoneHost.Type("RetailName", "Shop");
+            PhoneHost.Type("WebsiteURL", "shop.example/?a&b");
+            PhoneHost.Tap("save");
             PhoneHost.TapInRow("RetailListBox", 0, "www");
+            Assert.Contains("[shop.example/?a&b]", Screen);
 
             Assert.True(PhoneHost.Key("URL", 70));
             Assert.True(PhoneHost.Key("URL", 190));

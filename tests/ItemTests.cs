@@ -27,7 +27,10 @@ namespace CosmeticCase.Tests
             PhoneHost.Tap("buttonCategory");
             Assert.Contains("-- Select Category --", Screen);
             PhoneHost.Pick(2);
-            PhoneHost.Tap("buttonSubCategory");
+            PhoneHost.Tap("About");
+            PhoneHost.Back();
+            Assert.Contains("[Glitter]", Screen);
+            Assert.True(PhoneHost.Tap("buttonSubCategory"));
             PhoneHost.Pick(1);
             Assert.Contains("Makeup", Screen);
             Assert.Contains("Eyes", Screen);
@@ -41,6 +44,11 @@ namespace CosmeticCase.Tests
             PhoneHost.Type("ProductName", "Eye Glitter");
             PhoneHost.Tap("Save");
             Assert.Equal("Eye Glitter", ProductService.GetProduct(ProductService.GetProduct("Eye Glitter").ID).Name);
+            PhoneHost.Select("ProductsListBox", ProductRow("Eye Glitter"));
+            PhoneHost.Tap("buttonCategory");
+            PhoneHost.Pick(0);
+            PhoneHost.Tap("Cancel");
+            Assert.Contains(ProductRow("Eye Glitter") + ": Eye Glitter | Makeup | Eyes", Screen);
 
             int item = Item("Sparkle", 6, ProductService.GetProduct("Eye Glitter").ID);
             PhoneHost.Select("ProductsListBox", ProductRow("Eye Glitter"));
@@ -137,6 +145,11 @@ namespace CosmeticCase.Tests
             PhoneHost.Tap("buttonProduct");
 
             Assert.Equal("ProductView", PageName);
+            PhoneHost.Back();
+            PhoneHost.Answer(MessageBoxResult.Cancel);
+            PhoneHost.Back();
+            Assert.Contains("Do you want to save your changes?", LastLog);
+            Assert.Equal("ProductDetailsView", PageName);
         }
 
         [Fact]

@@ -98,6 +98,8 @@ namespace CosmeticCase.Tests
 
             ProductDetailsViewModel list = new ProductDetailsViewModel();
             list.LoadData(1);
+            List<string> changed = new List<string>();
+            list.PropertyChanged += (s, e) => changed.Add(e.PropertyName);
             var expected = new Dictionary<string, string>
             {
                 { "Product", "BCA" }, { "SubCategory", "BCA" }, { "Brand", "B" }, { "Retail", "A" },
@@ -117,8 +119,26 @@ namespace CosmeticCase.Tests
             Assert.Equal("Brand", list.DisplayColumnName);
             list.SortBy("PurchaseDate");
             Assert.Equal("Purchase Date", list.DisplayColumnName);
+            Assert.Contains("ColumnName", changed);
+            Assert.Contains("DisplayColumnName", changed);
             list.SortBy("Product");
             Assert.Equal("", list.ProductDetails[0].SortBy);
+        }
+
+        [Fact]
+        public void RetailCancelReloadsAndAnnouncesEveryField()
+        {
+            RetailService.SaveRetail(new Retail(0, "Shop", "", ""));
+            App.RetailsViewModel.LoadData();
+            RetailViewModel shop = App.RetailsViewModel.Retails[0];
+            shop.City = "Springfield";
+            List<string> changed = new List<string>();
+            shop.PropertyChanged += (s, e) => changed.Add(e.PropertyName);
+
+            shop.Cancel();
+            Assert.Equal("", shop.City);
+            Assert.Contains("City", changed);
+            Assert.False(shop.IsModified);
         }
 
         [Fact]

@@ -363,9 +363,17 @@ namespace CosmeticCase.DAL
                 IsolatedStorageFileStream stream = isoStoreFile.OpenFile(f, System.IO.FileMode.Open, System.IO.FileAccess.Read);
 
                 // A file that is not a readable JPEG stops the loop here, leaving the cache partly
-                // filled.
-                WriteableBitmap writeableBitmap = PictureDecoder.DecodeJpeg(stream);
-                stream.Dispose();
+                // filled; its stream and the store are closed either way.
+                WriteableBitmap writeableBitmap;
+                try
+                {
+                    writeableBitmap = PictureDecoder.DecodeJpeg(stream);
+                }
+                finally
+                {
+                    stream.Dispose();
+                    isoStoreFile.Dispose();
+                }
 
                 productImages.Add(new ProductImage(f, writeableBitmap));
                 App.DictionaryProductImages.Add(f, writeableBitmap);
@@ -386,15 +394,22 @@ namespace CosmeticCase.DAL
             string fileName = "ProductImages" + productImageID.ToString();
             IsolatedStorageFileStream fileStream = new IsolatedStorageFileStream(fileName, System.IO.FileMode.Create, isoStoreFile);
 
-            BitmapImage imageOriginal = new BitmapImage();
-            imageOriginal.SetSource(stream);
+            WriteableBitmap writeableBitmap;
+            try
+            {
+                BitmapImage imageOriginal = new BitmapImage();
+                imageOriginal.SetSource(stream);
 
-            WriteableBitmap writeableBitmap = new WriteableBitmap(imageOriginal);
-            // Each photo is stored as a 250 x 188 JPEG at quality 80 with orientation 0, whatever
-            // its original size.
-            writeableBitmap.SaveJpeg(fileStream, 250, 188, 0, 80);
-            fileStream.Close();
-            isoStoreFile.Dispose();
+                writeableBitmap = new WriteableBitmap(imageOriginal);
+                // Each photo is stored as a 250 x 188 JPEG at quality 80 with orientation 0,
+                // whatever its original size.
+                writeableBitmap.SaveJpeg(fileStream, 250, 188, 0, 80);
+            }
+            finally
+            {
+                fileStream.Close();
+                isoStoreFile.Dispose();
+            }
 
             productImage = new ProductImage(fileName, writeableBitmap);
             // Dictionary.Add throws if this file name is already cached.

@@ -928,43 +928,53 @@ namespace CosmeticCase.Infrastructure
             // two files being readable.
             IsolatedStorageFileStream stream = null;
 
-            //Read 4 of our lists from file into global objects
+            try
+            {
+                //Read 4 of our lists from file into global objects
 
-            stream = Persist.LoadFromFile("ProductDetail_BK.xml");
-            // The backup stream is handed straight to Load, and the global for this table is
-            // replaced only if the load succeeds.
-            App.XML_ProductDetail = XElement.Load(stream);
-            stream.Dispose();
+                stream = Persist.LoadFromFile("ProductDetail_BK.xml");
+                // The backup stream is handed straight to Load, and the global for this table is
+                // replaced only if the load succeeds.
+                App.XML_ProductDetail = XElement.Load(stream);
+                stream.Dispose();
 
-            stream = Persist.LoadFromFile("Brand_BK.xml");
-            // Each global is replaced in turn, so a failure part way through leaves the earlier
-            // tables restored and the later ones unchanged.
-            App.XML_Brand = XElement.Load(stream);
-            stream.Dispose();
+                stream = Persist.LoadFromFile("Brand_BK.xml");
+                // Each global is replaced in turn, so a failure part way through leaves the
+                // earlier tables restored and the later ones unchanged.
+                App.XML_Brand = XElement.Load(stream);
+                stream.Dispose();
 
-            stream = Persist.LoadFromFile("Retail_BK.xml");
-            // The retail backup is restored in the same order it was saved.
-            App.XML_Retail = XElement.Load(stream);
-            stream.Dispose();
+                stream = Persist.LoadFromFile("Retail_BK.xml");
+                // The retail backup is restored in the same order it was saved.
+                App.XML_Retail = XElement.Load(stream);
+                stream.Dispose();
 
-            stream = Persist.LoadFromFile("Product_BK.xml");
-            // Product is the last of the four backed-up tables to be restored.
-            App.XML_Product = XElement.Load(stream);
-            stream.Dispose();
+                stream = Persist.LoadFromFile("Product_BK.xml");
+                // Product is the last of the four backed-up tables to be restored.
+                App.XML_Product = XElement.Load(stream);
+                stream.Dispose();
 
-            //read Category & SubCategory xml file and load into global variables
+                //read Category & SubCategory xml file and load into global variables
 
-            stream = Persist.LoadFromFile("Category.xml");
-            // Category and SubCategory are loaded last. Any failure in the four backup loads above
-            // stops the method before these two globals are replaced.
-            App.XML_Category = XElement.Load(stream);
-            stream.Dispose();
+                stream = Persist.LoadFromFile("Category.xml");
+                // Category and SubCategory are loaded last. Any failure in the four backup loads
+                // above stops the method before these two globals are replaced.
+                App.XML_Category = XElement.Load(stream);
+                stream.Dispose();
 
-            stream = Persist.LoadFromFile("SubCategory.xml");
-            // SubCategory is read from its main file, as Category is.
-            App.XML_SubCategory = XElement.Load(stream);
+                stream = Persist.LoadFromFile("SubCategory.xml");
+                // SubCategory is read from its main file, as Category is.
+                App.XML_SubCategory = XElement.Load(stream);
 
-            stream.Dispose();
+                stream.Dispose();
+            }
+            finally
+            {
+                // A load that throws leaves its stream open; it is closed here. Disposing a stream
+                // twice is harmless.
+                if (stream != null)
+                    stream.Dispose();
+            }
         }
     }
 }

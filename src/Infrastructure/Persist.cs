@@ -112,7 +112,7 @@ namespace CosmeticCase.Infrastructure
 
         /// <summary>
         /// FileMode.Create truncates any existing file, so the document fully replaces the old
-        /// table. If Save throws, the writer and stream are not closed.
+        /// table. The writer and stream are closed even if Save throws.
         /// </summary>
         public static void SaveFile(XDocument doc, string fileName)
         {
@@ -120,9 +120,15 @@ namespace CosmeticCase.Infrastructure
 
             IsolatedStorageFileStream stream = new IsolatedStorageFileStream(fileName, FileMode.Create, isoFile);
             StreamWriter streamWriter = new StreamWriter(stream);
-            doc.Save(streamWriter);
-            streamWriter.Close();
-            stream.Dispose();                   
+            try
+            {
+                doc.Save(streamWriter);
+            }
+            finally
+            {
+                streamWriter.Close();
+                stream.Dispose();                   
+            }
         }
 
 

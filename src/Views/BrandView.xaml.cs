@@ -28,7 +28,7 @@ namespace CosmeticCase.Views
         private const string CONFIRM_SAVE_TITLE = "";
 
         /// <summary>
-        /// Set on every OnNavigatedTo. It is either an entry of App.BrandsViewModel.Brands (edited
+        /// Set on the first OnNavigatedTo. It is either an entry of App.BrandsViewModel.Brands (edited
         /// in place) or a fresh BrandViewModel for a new brand.
         /// </summary>
         BrandViewModel brandViewModel;
@@ -52,6 +52,12 @@ namespace CosmeticCase.Views
         protected override void OnNavigatedTo(NavigationEventArgs e)
         {
             Logger.Log("");
+            // Coming back from About, the page keeps the brand being edited.
+            if (brandViewModel != null)
+            {
+                base.OnNavigatedTo(e);
+                return;
+            }
             string selectedBrandID = "";
             int id = 0;
             string selectedBrand = "";
@@ -125,7 +131,9 @@ namespace CosmeticCase.Views
                 }
                 else
                 {
+                    // Cancel navigates back itself too.
                     Cancel();
+                    e.Cancel = true;
                 }
             }
 

@@ -444,7 +444,7 @@ namespace CosmeticCase.Views
             string websiteURL = App.RetailsViewModel.Retails[selectedRetailIndex].WebsiteURL;
             string websiteName = App.RetailsViewModel.Retails[selectedRetailIndex].Name;
 
-            NavigationService.Navigate(new Uri("/Views/BrowseInternetView.xaml?websiteURL=" + websiteURL + "&websiteName=" + websiteName, UriKind.Relative));
+            NavigationService.Navigate(new Uri("/Views/BrowseInternetView.xaml?websiteURL=" + Uri.EscapeDataString(websiteURL) + "&websiteName=" + Uri.EscapeDataString(websiteName), UriKind.Relative));
         }
 
 
@@ -457,7 +457,7 @@ namespace CosmeticCase.Views
             string websiteURL = App.BrandsViewModel.Brands[selectedBrandIndex].WebsiteURL;
             string websiteName = App.BrandsViewModel.Brands[selectedBrandIndex].Name;
 
-            NavigationService.Navigate(new Uri("/Views/BrowseInternetView.xaml?websiteURL=" + websiteURL + "&websiteName=" + websiteName, UriKind.Relative));
+            NavigationService.Navigate(new Uri("/Views/BrowseInternetView.xaml?websiteURL=" + Uri.EscapeDataString(websiteURL) + "&websiteName=" + Uri.EscapeDataString(websiteName), UriKind.Relative));
         }
 
      

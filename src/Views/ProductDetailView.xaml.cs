@@ -246,8 +246,10 @@ namespace CosmeticCase.Views
           }
           else
           {
-            // Choosing Cancel throws away the unsaved model so the next visit starts fresh.
+            // Choosing Cancel throws away the unsaved model so the next visit starts fresh; Cancel
+            // goes back itself, so the back press is cancelled as well.
             Cancel();
+            e.Cancel = true;
           }
         }
       }
@@ -559,8 +561,8 @@ namespace CosmeticCase.Views
       {
         pickerProduct.Show();
         base.ApplicationBar.IsVisible = false;
+        BackKeyPressedOnPickerDialog = true;
       }
-      BackKeyPressedOnPickerDialog = true;
     }
 
     /// <summary>

@@ -58,6 +58,13 @@ namespace CosmeticCase.Views
         protected override void OnNavigatedTo(System.Windows.Navigation.NavigationEventArgs e)
         {
             Logger.Log("OnNavigatedTo");
+            // Coming back from About, the page keeps its view model, pickers and buttons as the
+            // user left them.
+            if (productViewModel != null)
+            {
+                base.OnNavigatedTo(e);
+                return;
+            }
             int iSelectedProductIndex = 0;
             bool isSelectedProduct = false;
 
@@ -142,7 +149,11 @@ namespace CosmeticCase.Views
                         e.Cancel = true;
                     }
                     else
+                    {
+                        // Cancel goes back itself, so the back press is cancelled here too.
                         Cancel();  // not saving
+                        e.Cancel = true;
+                    }
                 }
             }
             // The flag is cleared after the back press has closed the picker, so the next one goes

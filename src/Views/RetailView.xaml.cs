@@ -29,6 +29,12 @@ namespace CosmeticCase.Views
         protected override void OnNavigatedTo(NavigationEventArgs e)
         {
             Logger.Log();
+            // Coming back from About, the page keeps the retail store being edited.
+            if (retailViewModel != null)
+            {
+                base.OnNavigatedTo(e);
+                return;
+            }
             string selectedRetail;
             int selectedRetailIdx = 0;
             string selectedRetailID;
@@ -103,9 +109,9 @@ namespace CosmeticCase.Views
         protected override void OnBackKeyPress(System.ComponentModel.CancelEventArgs e)
         {
             Logger.Log();
-            // Unsaved edits prompt before leaving; OK saves and cancels the back navigation
-            // because Save navigates back itself on success, and a second back would leave two
-            // pages.
+            // Unsaved edits prompt before leaving; either answer cancels the back navigation
+            // because Save (on success) and Cancel navigate back themselves, and a second back
+            // would leave two pages.
             if (retailViewModel.IsModified)
             {
                 if (MessageBox.Show(CONFIRM_SAVE_MSG, CONFIRM_SAVE_TITLE, MessageBoxButton.OKCancel) == MessageBoxResult.OK)
@@ -116,6 +122,7 @@ namespace CosmeticCase.Views
                 else
                 {
                     Cancel();
+                    e.Cancel = true;
                 }
 
             }
