@@ -122,28 +122,28 @@ namespace CosmeticCase.Views
           }
 
           //find the category
-          int loc9;
+          int index;
           // The view model holds category and subcategory names, not IDs, so the row is found by
           // comparing trimmed names. The matching index is then used to get the ID needed to load
           // the child list.
-          for (loc9 = 0; loc9 < App.CategoriesViewModel.Categories.Count; loc9++)
+          for (index = 0; index < App.CategoriesViewModel.Categories.Count; index++)
           {
-            if (App.CategoriesViewModel.Categories[loc9].Name.Trim() == App.ProductDetailViewModel.CategoryName.Trim())
+            if (App.CategoriesViewModel.Categories[index].Name.Trim() == App.ProductDetailViewModel.CategoryName.Trim())
               break;
           }
           // Subcategories have to be loaded before the subcategory search below, because that
           // search reads this list.
-          subCategoriesViewModel.LoadData(App.CategoriesViewModel.Categories[loc9].ID);
+          subCategoriesViewModel.LoadData(App.CategoriesViewModel.Categories[index].ID);
           pickerSubCategory.ItemSource = subCategoriesViewModel.SubCategories;
 
-          for (loc9 = 0; loc9 < subCategoriesViewModel.SubCategories.Count; loc9++)
+          for (index = 0; index < subCategoriesViewModel.SubCategories.Count; index++)
           {
-            if (subCategoriesViewModel.SubCategories[loc9].Name.Trim() == App.ProductDetailViewModel.SubCategoryName.Trim())
+            if (subCategoriesViewModel.SubCategories[index].Name.Trim() == App.ProductDetailViewModel.SubCategoryName.Trim())
               break;
           }
           // The subcategory ID is kept in a field so the product list can be reloaded for the same
           // subcategory after a product is added on another page.
-          subCategoryID = subCategoriesViewModel.SubCategories[loc9].ID;
+          subCategoryID = subCategoriesViewModel.SubCategories[index].ID;
           productsViewModel.LoadData(subCategoryID);
           pickerProduct.ItemSource = productsViewModel.Products;
           ((ApplicationBarIconButton)base.ApplicationBar.Buttons[2]).IsEnabled = true;    //enable Delete button
@@ -158,12 +158,12 @@ namespace CosmeticCase.Views
           buttonProduct.IsEnabled = false;
           //find the category
           bool category_found = false;
-          int loc10;
-          for (loc10 = 0; loc10 < App.CategoriesViewModel.Categories.Count; loc10++)
+          int categoryIndex;
+          for (categoryIndex = 0; categoryIndex < App.CategoriesViewModel.Categories.Count; categoryIndex++)
           {
-            if (App.CategoriesViewModel.Categories[loc10].ID == intCategoryID)
+            if (App.CategoriesViewModel.Categories[categoryIndex].ID == intCategoryID)
             {
-              App.ProductDetailViewModel.CategoryName = App.CategoriesViewModel.Categories[loc10].Name;
+              App.ProductDetailViewModel.CategoryName = App.CategoriesViewModel.Categories[categoryIndex].Name;
               category_found = true;
               break;
             }
@@ -172,7 +172,7 @@ namespace CosmeticCase.Views
           // user must pick a category first.
           if (category_found)
           {
-            subCategoriesViewModel.LoadData(App.CategoriesViewModel.Categories[loc10].ID);
+            subCategoriesViewModel.LoadData(App.CategoriesViewModel.Categories[categoryIndex].ID);
             pickerSubCategory.ItemSource = subCategoriesViewModel.SubCategories;
             buttonSubCategory.IsEnabled = true;
           }

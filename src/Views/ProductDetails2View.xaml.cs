@@ -19,12 +19,12 @@ namespace CosmeticCase.Views
         protected override void OnNavigatedTo(System.Windows.Navigation.NavigationEventArgs e)
         {
             //Get all details based on clicked category
-            string t;
-            if (NavigationContext.QueryString.TryGetValue("selectedCategoryID", out t))
+            string selectedCategoryID;
+            if (NavigationContext.QueryString.TryGetValue("selectedCategoryID", out selectedCategoryID))
             {
                 // int.Parse throws on a missing or non-numeric value, so the query string must
                 // carry a valid category ID.
-                categoryID = int.Parse(t);
+                categoryID = int.Parse(selectedCategoryID);
                 App.ProductDetailsViewModel.LoadData(categoryID);
                 // GoBack only queues navigation; the rest of this method still runs against the
                 // empty list.
