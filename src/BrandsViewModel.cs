@@ -33,15 +33,15 @@ namespace CosmeticCase
             // Starts at -1 so the first brand gets index 0, matching its position in Brands.
             int itemIndex = -1;
 
-            BrandViewModel productViewModel;
-            foreach (Brand product in BrandService.GetBrands())
+            BrandViewModel brandViewModel;
+            foreach (Brand brand in BrandService.GetBrands())
             {
-                productViewModel = new BrandViewModel(product);
+                brandViewModel = new BrandViewModel(brand);
                 itemIndex++;
-                productViewModel.ItemIndex = itemIndex;
-                Brands.Add(productViewModel);
+                brandViewModel.ItemIndex = itemIndex;
+                Brands.Add(brandViewModel);
                 // The private list keeps the same items as Brands in the same order.
-                brandsViewModels.Add(productViewModel);
+                brandsViewModels.Add(brandViewModel);
             }
    
             

@@ -224,34 +224,34 @@ namespace CosmeticCase
         {
             get
             {
-                string CategoriesBy = "";
+                string displayColumnName = "";
                 
                 switch (this.columnName)
                 {
                     case "Category":
-                        CategoriesBy = "Category";
+                        displayColumnName = "Category";
                         break;
                     case "SubCategory":
-                        CategoriesBy = "Sub Category";
+                        displayColumnName = "Sub Category";
                         break;
                     case "Product":
-                        CategoriesBy = "Product";
+                        displayColumnName = "Product";
                         break;
                     case "Brand":
-                        CategoriesBy = "Brand";
+                        displayColumnName = "Brand";
                         break;
                     case "PurchaseDate":
-                        CategoriesBy = "Purchase Date";
+                        displayColumnName = "Purchase Date";
                         break;
                     case "RefillDate":
-                        CategoriesBy = "Refill Date";
+                        displayColumnName = "Refill Date";
                         break;
                     case "Retail":
-                        CategoriesBy = "Retail";
+                        displayColumnName = "Retail";
                         break;
                 }
 
-                return CategoriesBy;
+                return displayColumnName;
             }
         }
 

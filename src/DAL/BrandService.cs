@@ -104,10 +104,10 @@ namespace CosmeticCase.DAL
                                     where (int)p.Attribute("id") == brand.ID
                                    select p;
 
-                foreach (var product in DataToUpdate)
+                foreach (var xBrand in DataToUpdate)
                 {
-                    product.SetElementValue("name", (brand.Name + " ").PadRight(50));
-                    product.SetElementValue("websiteURL", (brand.WebsiteURL+ " ").PadRight(120));
+                    xBrand.SetElementValue("name", (brand.Name + " ").PadRight(50));
+                    xBrand.SetElementValue("websiteURL", (brand.WebsiteURL+ " ").PadRight(120));
                 }
 
             }

@@ -97,10 +97,10 @@ namespace CosmeticCase.DAL
         {
             int categoryID = 0;
 
-            var xSubCategories = from category in App.XML_SubCategory.Elements("subCategory")
-                              where (int)category.Attribute("id") == subCategoryID
-                              orderby category.Element("categoryID").Value
-                              select category;
+            var xSubCategories = from subCategory in App.XML_SubCategory.Elements("subCategory")
+                              where (int)subCategory.Attribute("id") == subCategoryID
+                              orderby subCategory.Element("categoryID").Value
+                              select subCategory;
 
             foreach (var item in xSubCategories)
             {

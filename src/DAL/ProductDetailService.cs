@@ -253,20 +253,20 @@ namespace CosmeticCase.DAL
         {
             ProductDetail savedProductDetail = productDetail;
 
-            int productID;
+            int productDetailID;
             if (productDetail.ID == 0)
             {
                 // The new ID is the highest existing id plus one, worked out before the element is
                 // added.
-                productID = GetNextProductDetailID(App.XML_ProductDetail);
+                productDetailID = GetNextProductDetailID(App.XML_ProductDetail);
 
-                savedProductDetail.ID = productID;
+                savedProductDetail.ID = productDetailID;
 
                 // Text fields get a trailing space and are padded to a fixed width, and readers
                 // trim them back. For example, "Lipstick" is stored as "Lipstick " padded to 50
                 // characters. PadRight never cuts, so longer values are stored at full length.
                 XElement xml = new XElement("productDetail",
-                    new XAttribute("id", productID),
+                    new XAttribute("id", productDetailID),
                     new XElement("brandID", productDetail.Brand.ID.ToString().PadRight(5)),
                     new XElement("name", (productDetail.Name + " ").PadRight(50)),
                     new XElement("purchaseDate", productDetail.PurchaseDate),
@@ -317,14 +317,14 @@ namespace CosmeticCase.DAL
 
         public static void DeleteProductDetail(ProductDetail productDetail)
         {
-            IEnumerable<XElement> products =
+            IEnumerable<XElement> productDetails =
                     from e in App.XML_ProductDetail.Descendants("productDetail").Cast<XElement>()
                     where (int)e.Attribute("id") == productDetail.ID
                     select e;
 
             // ToArray takes a snapshot first, so removing elements does not disturb the query
             // while it is being enumerated.
-            foreach (XElement e in products.ToArray())
+            foreach (XElement e in productDetails.ToArray())
             {
                 e.Remove();
             }
@@ -335,12 +335,12 @@ namespace CosmeticCase.DAL
         /// </summary>
         public static void DeleteProductDetails(Product product)
         {
-            IEnumerable<XElement> products =
+            IEnumerable<XElement> productDetails =
                     from e in App.XML_ProductDetail.Descendants("productDetail").Cast<XElement>()
                     where (int)e.Element("productID") == product.ID
                     select e;
 
-            foreach (XElement e in products.ToArray())
+            foreach (XElement e in productDetails.ToArray())
             {
                 e.Remove();
             }
@@ -449,11 +449,11 @@ namespace CosmeticCase.DAL
         /// </summary>
         public static void SetBrandtoNull(Brand brand)
         {
-            IEnumerable<XElement> imageFileNames =
+            IEnumerable<XElement> productDetails =
                     from p in App.XML_ProductDetail.Elements("productDetail")
                     where ((string)p.Element("brandID") ?? string.Empty).Trim() == brand.ID.ToString()
                     select p;
-            foreach (XElement xml in imageFileNames)
+            foreach (XElement xml in productDetails)
             {
                 xml.SetElementValue("brandID", ("0").PadRight(5));
             }
@@ -466,11 +466,11 @@ namespace CosmeticCase.DAL
         {
             // Saves write retailID unpadded, so the stored text is compared as it is, without
             // trimming.
-            IEnumerable<XElement> imageFileNames =
+            IEnumerable<XElement> productDetails =
                     from p in App.XML_ProductDetail.Elements("productDetail")
                     where (string)p.Element("retailID") == retail.ID.ToString()
                     select p;
-            foreach (XElement xml in imageFileNames)
+            foreach (XElement xml in productDetails)
             {
                 xml.SetElementValue("retailID", ("0").PadRight(5));
             }

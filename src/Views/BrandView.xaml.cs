@@ -62,7 +62,7 @@ namespace CosmeticCase.Views
             int id = 0;
             string selectedBrand = "";
             int selectedIndex = 0;
-            bool exitingBrand = false;
+            bool existingBrand = false;
 
             if (NavigationContext.QueryString.TryGetValue("selectedBrand", out selectedBrand))
             {
@@ -70,14 +70,14 @@ namespace CosmeticCase.Views
                 // is out of range for Brands.
                 selectedIndex = int.Parse(selectedBrand);
                 brandViewModel = App.BrandsViewModel.Brands[selectedIndex];
-                exitingBrand = true;
+                existingBrand = true;
             }
 
             if (NavigationContext.QueryString.TryGetValue("selectedBrandID", out selectedBrandID))
             {
                 id = int.Parse(selectedBrandID); 
                 // Linear search by ID. If no brand matches, brandViewModel keeps its value from an
-                // earlier navigation, or stays null on first use, while exitingBrand is still set.
+                // earlier navigation, or stays null on first use, while existingBrand is still set.
                 for (int i=0; i<App.BrandsViewModel.Brands.Count; i++)
                 {
                     if (App.BrandsViewModel.Brands[i].ID == id)
@@ -86,10 +86,10 @@ namespace CosmeticCase.Views
                         break;
                     }
                 }
-                exitingBrand = true;
+                existingBrand = true;
             }
 
-            if (exitingBrand)
+            if (existingBrand)
             {
                 ((ApplicationBarIconButton) ApplicationBar.Buttons[2]).IsEnabled = true;
             }

@@ -54,9 +54,9 @@ namespace CosmeticCase.Views
 
 			// App.exceptionOccured has to be set before this page is reached, or ToString() throws
 			// on null.
-			var texteToEncode = App.exceptionOccured.ToString();
+			var exceptionDetails = App.exceptionOccured.ToString();
 			
-            errorReportBody.AppendLine(texteToEncode);
+            errorReportBody.AppendLine(exceptionDetails);
 
 			return errorReportBody.ToString();
 		}

@@ -52,16 +52,16 @@ namespace CosmeticCase.Views
 
                 PageSubTitle.Text = App.ProductDetailsViewModel.ProductCnt;
 
-                System.Collections.Generic.IDictionary<string, object> thePhoneAppSettings = PhoneApplicationService.Current.State;
+                System.Collections.Generic.IDictionary<string, object> state = PhoneApplicationService.Current.State;
                 // The sort column survives navigation in PhoneApplicationService state. "Product"
                 // is the default when nothing was saved.
                 string sortBy = "Product";
-                if (thePhoneAppSettings.ContainsKey("SortByColumnName"))
+                if (state.ContainsKey("SortByColumnName"))
                 {
                     // When a saved column exists, SortBy runs here and again below with the same
                     // value.
-                    App.ProductDetailsViewModel.SortBy((string)thePhoneAppSettings["SortByColumnName"]);
-                    sortBy = (string)thePhoneAppSettings["SortByColumnName"];    
+                    App.ProductDetailsViewModel.SortBy((string)state["SortByColumnName"]);
+                    sortBy = (string)state["SortByColumnName"];    
                 }
 
                 App.ProductDetailsViewModel.SortBy(sortBy);
@@ -103,10 +103,10 @@ namespace CosmeticCase.Views
 
         protected override void OnNavigatedFrom(System.Windows.Navigation.NavigationEventArgs e)
         {
-            System.Collections.Generic.IDictionary<string, object> thePhoneAppSettings = PhoneApplicationService.Current.State;
+            System.Collections.Generic.IDictionary<string, object> state = PhoneApplicationService.Current.State;
 
             // Saves the column the view model last sorted by. OnNavigatedTo reads it back.
-            thePhoneAppSettings["SortByColumnName"] = App.ProductDetailsViewModel.ColumnName;
+            state["SortByColumnName"] = App.ProductDetailsViewModel.ColumnName;
             base.OnNavigatedFrom(e);
         }
 
@@ -244,9 +244,9 @@ namespace CosmeticCase.Views
                 return;
             }
 
-            string selectedIndex = App.ProductDetailsViewModel.ProductDetails[listBox.SelectedIndex].ID.ToString();
+            string selectedProductDetailID = App.ProductDetailsViewModel.ProductDetails[listBox.SelectedIndex].ID.ToString();
 
-            NavigationService.Navigate(new Uri("/Views/ProductDetailView.xaml?selectedProductDetailID=" + selectedIndex, UriKind.Relative));
+            NavigationService.Navigate(new Uri("/Views/ProductDetailView.xaml?selectedProductDetailID=" + selectedProductDetailID, UriKind.Relative));
             // Clearing the selection lets the same row be tapped again after coming back.
             listBox.SelectedIndex = -1; 
         }

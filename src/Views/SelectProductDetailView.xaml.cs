@@ -64,9 +64,9 @@ namespace CosmeticCase.Views
 
             // This relies on ProductListBox.ItemsSource being the same list, in the same order, as
             // ProductDetails.
-            string reportID = productDetailsViewModel.ProductDetails[ProductListBox.SelectedIndex].ID.ToString();
+            string selectedProductDetailID = productDetailsViewModel.ProductDetails[ProductListBox.SelectedIndex].ID.ToString();
 
-            NavigationService.Navigate(new Uri("/Views/ProductDetailView.xaml?selectedProductDetailID=" + reportID, UriKind.Relative));
+            NavigationService.Navigate(new Uri("/Views/ProductDetailView.xaml?selectedProductDetailID=" + selectedProductDetailID, UriKind.Relative));
 
             // Reset selected index to -1 (no selection)
             ProductListBox.SelectedIndex = -1;
