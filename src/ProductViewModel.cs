@@ -111,7 +111,7 @@ namespace CosmeticCase
         {
             get
             {
-                return Convert.ToInt32(product.SubCategoryID);
+                return product.SubCategoryID;
             }
             set
             {

@@ -119,7 +119,7 @@ namespace CosmeticCase.DAL
         {
             // All matching elements are copied out with ToArray before removal, since removing
             // while enumerating the live query would break the loop.
-            var results = from e in App.XML_Brand.Descendants("brand").Cast<XElement>()
+            var results = from e in App.XML_Brand.Descendants("brand")
                           where (int)e.Attribute("id") == brand.ID
                           select e;
             foreach (var item in results.ToArray())

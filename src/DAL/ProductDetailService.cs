@@ -318,7 +318,7 @@ namespace CosmeticCase.DAL
         public static void DeleteProductDetail(ProductDetail productDetail)
         {
             IEnumerable<XElement> productDetails =
-                    from e in App.XML_ProductDetail.Descendants("productDetail").Cast<XElement>()
+                    from e in App.XML_ProductDetail.Descendants("productDetail")
                     where (int)e.Attribute("id") == productDetail.ID
                     select e;
 
@@ -336,7 +336,7 @@ namespace CosmeticCase.DAL
         public static void DeleteProductDetails(Product product)
         {
             IEnumerable<XElement> productDetails =
-                    from e in App.XML_ProductDetail.Descendants("productDetail").Cast<XElement>()
+                    from e in App.XML_ProductDetail.Descendants("productDetail")
                     where (int)e.Element("productID") == product.ID
                     select e;
 
@@ -433,7 +433,7 @@ namespace CosmeticCase.DAL
         {
             IEnumerable<XElement> imageFileNames =
                     from p in App.XML_ProductDetail.Elements("productDetail")
-                    where ((string)p.Element("image") ?? string.Empty).Trim() == productImage.FileName.ToString().Trim()
+                    where ((string)p.Element("image") ?? string.Empty).Trim() == productImage.FileName.Trim()
                     select p;
             foreach (XElement xml in imageFileNames)
             {

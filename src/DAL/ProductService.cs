@@ -148,7 +148,7 @@ namespace CosmeticCase.DAL
         {
             // Removes every product element with the matching id, then the details that refer to
             // it.
-            IEnumerable<XElement> nodesToDelete = from element in App.XML_Product.Descendants("product").Cast<XElement>()
+            IEnumerable<XElement> nodesToDelete = from element in App.XML_Product.Descendants("product")
                                                   where (int)element.Attribute ("id") == product.ID
                                                   select element;
             // ToArray takes a snapshot so removing elements does not disturb the lazy query.

@@ -66,7 +66,7 @@ namespace CosmeticCase.DAL
 
             foreach (var xSubCategory in data)
             {
-                subCategory = new SubCategory(Convert.ToInt32(xSubCategory.Attribute("id").Value), xSubCategory.Element("name").Value, Convert.ToInt32(categoryID));
+                subCategory = new SubCategory(Convert.ToInt32(xSubCategory.Attribute("id").Value), xSubCategory.Element("name").Value, categoryID);
             }
             return subCategory;
 
