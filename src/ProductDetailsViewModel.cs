@@ -297,8 +297,7 @@ namespace CosmeticCase
         /// </summary>
         public static int GetProductDetailsCount()
         {
-            int ProductDetailsCount = ProductDetailService.GetProductDetailsCount();
-            return ProductDetailsCount;
+            return ProductDetailService.GetProductDetailsCount();
         }
 
         public event PropertyChangedEventHandler PropertyChanged;

@@ -146,11 +146,7 @@ namespace CosmeticCase.DAL
             // January plus 1 month gives 28 or 29 February.
             get
             {
-                DateTime refillDate = DateTime.Today;
-                refillDate = purchaseDate;
-                refillDate = refillDate.AddMonths(shelfLife);
-
-                return refillDate;
+                return purchaseDate.AddMonths(shelfLife);
             }
         }
 

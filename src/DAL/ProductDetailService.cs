@@ -155,7 +155,6 @@ namespace CosmeticCase.DAL
         /// </summary>
         public static int GetProductDetailsCount()
         {
-            int cntProduct = 0;
             IEnumerable<XElement> doc = null;
 
             doc = from xProduct in App.XML_ProductDetail.Elements("productDetail")
@@ -163,9 +162,7 @@ namespace CosmeticCase.DAL
                   orderby xProduct.Element("name").Value
                   select xProduct;
 
-            cntProduct = doc.Count();
-
-            return cntProduct;
+            return doc.Count();
         }
 
         /// <summary>
@@ -241,7 +238,7 @@ namespace CosmeticCase.DAL
                 cntProduct = cntProduct + 1;
             }
 
-            return cntProduct++;
+            return cntProduct;
         }
 
         /// <summary>
@@ -503,11 +500,7 @@ namespace CosmeticCase.DAL
         /// </summary>
         private static int GetNextProductImageID(string fileName)
         {
-            string tmp;
-
-            tmp = Persist.LoadFile(fileName);
-            int id = Convert.ToInt32(tmp) + 1;
-            return id;
+            return Convert.ToInt32(Persist.LoadFile(fileName)) + 1;
         }
 
         private static void IncrementProductImageID(string content, string fileName)

@@ -95,7 +95,7 @@ namespace CosmeticCase.Views
             }
             else
             {
-                brandViewModel = new BrandViewModel(); ;
+                brandViewModel = new BrandViewModel();
                 ((ApplicationBarIconButton)ApplicationBar.Buttons[2]).IsEnabled = false;
                
             }
